@@ -46,7 +46,7 @@ public class Menu : MonoBehaviour {
 	}
 
 	public void playGame(){
-
+		StartCoroutine(loading_c());
 	}
 
 	public void reduceBrightness(){

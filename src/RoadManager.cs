@@ -117,7 +117,7 @@ public class RoadManager : MonoBehaviour {
 
 	void setTheEnv(){
 
-		if (Root.ins.game.env == GameManager.environment.desert) {
+		if (Root.ins.game.env == GameManager.Env.Desert) {
 			normalMood = desertMood;
 			RenderSettings.fogColor = desertFog;
 			areaName="desert";
