@@ -56,6 +56,24 @@ public static class Build
 		return s;
 	}
 
+	// An Animation holding a clip of the given length for each name; the first is its default.
+	public static Animation Anim(GameObject go, float seconds, params string[] clips)
+	{
+		Animation anim = go.AddComponent<Animation>();
+		foreach (string clip in clips)
+			anim.AddClip(new AnimationClip { name = clip, length = seconds }, clip);
+		return anim;
+	}
+
+	// A box trigger whose RoadPartTrigger calls target.method when the rider enters it.
+	public static GameObject Trigger(string name, Transform parent, Vector3 localPosition, Vector3 size, Object target, string method)
+	{
+		GameObject go = Obj(name, parent, localPosition);
+		Box(go, size, true);
+		go.AddComponent<RoadPartTrigger>().bikeHit.AddListener(target, method);
+		return go;
+	}
+
 	public static AudioClip Clip(string name, float seconds)
 	{
 		return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);

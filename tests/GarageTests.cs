@@ -1,0 +1,152 @@
+using UnityEngine;
+using Xunit;
+
+public class GarageTests
+{
+	// Looks at the sign first (nothing gaze-able), so that each look is a new gaze, then holds
+	// the gaze on the target for the given seconds.
+	static string Gaze(Harness h, string target, string seconds = "2.5")
+	{
+		return h.Run("look textBikeSelect", "wait 0.2", "look " + target, "wait " + seconds, "show");
+	}
+
+	static garageBike Garage(Harness h)
+	{
+		return h.Find("garage").GetComponent<garageBike>();
+	}
+
+	[Fact]
+	public void GazingAtBikeOneStartsARide()
+	{
+		using (Harness h = new Harness("Main", false, "FirstTime=1"))
+		{
+			h.Run("wait 0.1");
+			Assert.True(Root.ins.game.inGarage);
+			Gaze(h, "bike1Display");
+			Assert.False(Root.ins.game.inGarage);
+			Assert.False(h.Find("garage").activeSelf);
+		}
+	}
+
+	[Fact]
+	public void ALockedBikeShowsTheBuyPromptAndTheSideColliderHidesIt()
+	{
+		using (Harness h = new Harness("Main"))
+		{
+			garageBike gb = Garage(h);
+			Assert.Contains("text buyNowCall: Buy this bike?", Gaze(h, "bike2Display"));
+			Assert.True(gb.buyNowCall.activeSelf);
+			Assert.True(gb.buyNow.color.a > 0);
+			Assert.Equal(gb.colorDull, gb.showRoom.color);
+			Assert.True(Root.ins.game.inGarage);
+
+			// The side collider is gaze-able once the modes are shown and timeTrailBuy darkened
+			// the backdrop.
+			Gaze(h, "gear");
+			Gaze(h, "timeTrailBuy", "0.5");
+			Assert.True(h.Find("blackOutLeft").GetComponent<tk2dSprite>().color.a > 0);
+			Gaze(h, "sideCollider", "1");
+			Assert.False(gb.buyNowCall.activeSelf);
+			Assert.Equal(gb.showroomColor, gb.showRoom.color);
+			Assert.Equal(0f, h.Find("blackOutLeft").GetComponent<tk2dSprite>().color.a);
+		}
+	}
+
+	[Fact]
+	public void BuyBlueIsRefusedUnlessPaid()
+	{
+		using (Harness h = new Harness("Main"))
+		{
+			Gaze(h, "bike2Display");
+			Gaze(h, "buyBlue");
+			Assert.Null(h.Pref("bike2"));
+			Assert.False(Root.ins.Prefs.bike2);
+			Assert.Equal(0f, Root.ins.Prefs.message.color.a);
+
+			OnePF.OpenIAB.SetPaidForTest(true);
+			try
+			{
+				Gaze(h, "buyBlue");
+			}
+			finally
+			{
+				OnePF.OpenIAB.SetPaidForTest(false);
+			}
+			Assert.Equal("1", h.Pref("bike2"));
+			Assert.True(Root.ins.Prefs.bike2);
+			Assert.True(Root.ins.Prefs.message.color.a > 0);
+		}
+	}
+
+	[Fact]
+	public void GearShowsTheModesAndTimeTrailIsBehindItsBuyPrompt()
+	{
+		using (Harness h = new Harness("Main"))
+		{
+			Assert.False(h.Find("double").activeInHierarchy);
+			Gaze(h, "gear");
+			Assert.True(h.Find("double").activeInHierarchy);
+			Assert.True(h.Find("timeTrailBuy").activeInHierarchy);
+			Gaze(h, "double");
+			Assert.Equal(GameManager.gameMode.doubleSide, Root.ins.game.mode);
+			Gaze(h, "single");
+			Assert.Equal(GameManager.gameMode.singleSide, Root.ins.game.mode);
+			// Looking at time meets timeTrailBuy: the backdrop darkens and the mode stays.
+			Gaze(h, "time");
+			Assert.Equal(8, h.Find("sideCollider").layer);
+			Assert.Equal(GameManager.gameMode.singleSide, Root.ins.game.mode);
+		}
+	}
+
+	[Fact]
+	public void UnlockedTimeTrailIsPickedDirectly()
+	{
+		using (Harness h = new Harness("Main", false, "modeTime=1"))
+		{
+			Gaze(h, "gear");
+			Assert.False(h.Find("timeTrailBuy").activeInHierarchy);
+			Gaze(h, "time");
+			Assert.Equal(GameManager.gameMode.timeTrail, Root.ins.game.mode);
+		}
+	}
+
+	[Fact]
+	public void SnowGivesTheNextRideSnow()
+	{
+		using (Harness h = new Harness("Main", false, "FirstTime=1"))
+		{
+			Assert.False(h.Find("snow").activeInHierarchy);
+			Gaze(h, "envButton");
+			Assert.True(h.Find("desert").activeInHierarchy);
+			Gaze(h, "snow");
+			Assert.Equal(GameManager.Env.Snow, Root.ins.game.env);
+			Gaze(h, "bike1Display");
+			RoadManager road = Root.ins.game.road;
+			Assert.NotEqual(road.desertFog, road.snowFog);
+			Assert.Equal(road.snowFog, RenderSettings.fogColor);
+			foreach (RoadPart part in road.parts)
+			{
+				Assert.True(part.snowEnv.activeSelf);
+				Assert.False(part.desertEnv.activeSelf);
+			}
+		}
+	}
+
+	[Fact]
+	public void EscapeTwiceInTheGarageQuits()
+	{
+		using (Harness h = new Harness("Main"))
+		{
+			Buttons buttons = h.Find("root").GetComponent<Buttons>();
+			h.Run("wait 0.1", "key Escape", "wait 0.5");
+			Assert.True(buttons.exitImageObj.activeSelf);
+			Assert.True(buttons.exitImage.color.a > 0);
+			Assert.False(Engine.hasQuit);
+			// After the 3 s window a press only shows the prompt again.
+			h.Run("wait 3", "key Escape", "wait 1");
+			Assert.False(Engine.hasQuit);
+			h.Run("key Escape");
+			Assert.True(Engine.hasQuit);
+		}
+	}
+}
