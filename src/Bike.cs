@@ -409,11 +409,11 @@ public class Bike : MonoBehaviour
         bikeAnim.CrossFade("bikeAcclerate");
         Root.ins.game.changeHandAnim("wheely");
 
+        bikeSpeed = 230;
         // Restarting by name resets the 4s nitro window on every boost.
         StopCoroutine("resetSpeed");
         StartCoroutine("resetSpeed");
         Root.ins.chartcterHead._changeShakeIntensity(.016f);
-        bikeSpeed = 230;
         bikeAudioHandle(bikeSound[6],7);
         Root.ins.audioHandler.bikeAudioOtherSingleTon.clip = Root.ins.audioHandler.bikeNitro;
         Root.ins.audioHandler.bikeAudioOtherSingleTon.Play();

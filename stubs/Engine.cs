@@ -346,7 +346,7 @@ namespace UnityEngine
 			bool plain = !typeof(Object).IsAssignableFrom(type);
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && (plain || t.Assembly == typeof(Engine).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+					if (!f.IsDefined(typeof(NonSerializedAttribute), false) && (plain || t.Assembly == typeof(Engine).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
 						list.Add(f);
 			fieldCache[type] = list;
 			return list;
