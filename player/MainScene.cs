@@ -98,6 +98,7 @@ public static partial class MainScene
 
 		game.road = Road(r, sun);
 		game.garage = Garage(spot);
+		Bench(game.garage.transform);
 		game.garageSpot = spot;
 	}
 

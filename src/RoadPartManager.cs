@@ -45,7 +45,9 @@ public class RoadPartManager : MonoBehaviour
 	{
 		yield return new WaitForSeconds (0.1f);
 
-		for (int i = 0; i < trafficHolder.childCount; i++)
+		// Counted once: the vehicles spawned below join the holder and are no spawn points.
+		int holders = trafficHolder.childCount;
+		for (int i = 0; i < holders; i++)
 		{
 			for(int j = 0; j < trafficHolder.GetChild(i).childCount; j++)
 			{
