@@ -299,7 +299,7 @@ public static partial class MainScene
 			PoliceCarDemo demo = station.AddComponent<PoliceCarDemo>();
 			GameObject van = B.Obj("demoVan", station.transform, new Vector3(12, 0, 0));
 			demo.tranformPostion = van.transform;
-			demo.PoliceVan = B.Anim(van, 6, "PoliceVan");
+			demo.PoliceVan = B.Anim(van, 2, "PoliceVan");
 			demo.tyre1 = B.Anim(B.Obj("tyre1", van.transform, Vector3.zero), 1, "tyre");
 			demo.tyre2 = B.Anim(B.Obj("tyre2", van.transform, Vector3.zero), 1, "tyre");
 			demo.flashLight = van.AddComponent<LensFlare>();

@@ -41,8 +41,15 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public bool isKinematic;
+		bool kinematic;
 		public bool useGravity = true;
+
+		/// <summary>A body made kinematic loses its velocity, so it starts from rest when it is let go again.</summary>
+		public bool isKinematic
+		{
+			get { return kinematic; }
+			set { kinematic = value; if (value) velocity = Vector3.zero; }
+		}
 		public Vector3 velocity;
 		public float mass = 1;
 
