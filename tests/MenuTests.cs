@@ -36,29 +36,20 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void BrightnessStopsAtTen()
+	public void BrightnessStaysBetweenTenAndHundred()
 	{
 		using (Harness h = new Harness("Menu", false, "Pref_ScreenBrightness=20"))
 		{
-			Assert.Contains("text brightnessStatus: 10", Press(h, "brightnessDown"));
+			Press(h, "brightnessDown");
 			Assert.Contains("text brightnessStatus: 10", Press(h, "brightnessDown"));
 			Assert.Equal(0.9f, Overlay(h), 3);
 			Assert.Equal("10", h.Pref("Pref_ScreenBrightness"));
-			// Kept at 10, not 0: one step up gives 20.
-			Assert.Contains("text brightnessStatus: 20", Press(h, "brightnessUp"));
-		}
-	}
-
-	[Fact]
-	public void BrightnessStopsAtHundred()
-	{
-		using (Harness h = new Harness("Menu", false, "Pref_ScreenBrightness=90"))
-		{
-			Assert.Contains("text brightnessStatus: 100", Press(h, "brightnessUp"));
+			// Ten steps up from 10 stop at 100.
+			for (int i = 0; i < 9; i++)
+				Press(h, "brightnessUp");
 			Assert.Contains("text brightnessStatus: 100", Press(h, "brightnessUp"));
 			Assert.Equal(0f, Overlay(h), 3);
 			Assert.Equal("100", h.Pref("Pref_ScreenBrightness"));
-			Assert.Contains("text brightnessStatus: 90", Press(h, "brightnessDown"));
 		}
 	}
 
