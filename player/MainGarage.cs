@@ -92,8 +92,8 @@ public static partial class MainScene
 		ms.sideCollider = sideCollider;
 		ms.blackOut = blackOut;
 		ms.timeTrailBuy = timeTrailBuy.gameObject;
-		ms.GearAnim = Anim(gear.gameObject, "gearSpin");
-		ms.gameMOde = Anim(modes, "modesShow");
+		ms.GearAnim = B.Anim(gear.gameObject, 1, "gearSpin");
+		ms.gameMOde = B.Anim(modes, 1, "modesShow");
 		ms.crossHair = crosshair;
 		ms.showRoom = showRoom;
 		ms.normal = Color.white;
@@ -103,16 +103,8 @@ public static partial class MainScene
 		es.mode = modes;
 		es.textBikeSelect = sign.gameObject;
 		es.crossHair = crosshair;
-		es.EnvAnim = Anim(env, "envShow");
-		es.mazineAnim = Anim(envButton.gameObject, "envButtonIdle");
+		es.EnvAnim = B.Anim(env, 1, "envShow");
+		es.mazineAnim = B.Anim(envButton.gameObject, 1, "envButtonIdle");
 		return garage;
-	}
-
-	// An Animation with one clip of a second.
-	static Animation Anim(GameObject go, string clip)
-	{
-		Animation a = go.AddComponent<Animation>();
-		a.AddClip(new AnimationClip { name = clip, length = 1 }, clip);
-		return a;
 	}
 }

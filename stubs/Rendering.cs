@@ -15,10 +15,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color;
-
-        public Material()
-        {
-        }
     }
 
     public class MeshRenderer : Component
