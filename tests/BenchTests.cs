@@ -140,7 +140,6 @@ public class BenchTests
 		}
 	}
 
-	// The countdown at a checkpoint run or trail start is not covered: see the report.
 	[Fact]
 	public void SignRoachBlinkerAndRandomNumber()
 	{
@@ -169,8 +168,6 @@ public class BenchTests
 		}
 	}
 
-	// Hangs: loadTraffic walks the v1 copies it parents under trafficHolder as spawn rows (see the
-	// report).
 	[Fact]
 	public void RoadScrollerMovesItsPartsByTheBikesDistance()
 	{
