@@ -352,22 +352,17 @@ public static partial class MainScene
 		return lanes;
 	}
 
-	// A part is 200 long along z; parts 3 and 4 turn off to a side. All start parked far above the
-	// road, as RoadManager.reset leaves the unused ones.
+	// A part is 200 long along z; parts 3 and 4 bend to a side. All start parked far above the road,
+	// as RoadManager.reset leaves the unused ones.
 	static RoadPart Part(int index, Transform roadObj, RoadManager road, Root r)
 	{
+		int bend = index == 3 ? -1 : index == 4 ? 1 : 0;
 		GameObject p = B.Obj("p1 (" + index + ")", roadObj, new Vector3(0, 5000, 0));
 		RoadPart part = p.AddComponent<RoadPart>();
 		part.manager = road;
 		part.selfTransform = p.transform;
 		part.lanes = Lanes();
-		part.endPoint = B.Obj("endPoint", p.transform, new Vector3(0, 0, 200)).transform;
-		if (index == 3 || index == 4)
-		{
-			int side = index == 3 ? -1 : 1;
-			part.endPoint.localPosition = new Vector3(35 * side, 0, 197);
-			part.endPoint.localEulerAngles = new Vector3(0, 20 * side, 0);
-		}
+		part.endPoint = Along(B.Obj("endPoint", p.transform, Vector3.zero), bend, 200, 0, 0).transform;
 		GameObject lanes = B.Obj("lanes", p.transform, Vector3.zero);
 		part.lanesHolder = lanes.transform;
 		part.trafficLanes = lanes;
@@ -375,25 +370,25 @@ public static partial class MainScene
 		float[] xs = { -7, -3, 3, 7, -7, -3 };
 		for (int l = 0; l < 6; l++)
 		{
-			Transform lane = B.Obj("lane" + l, lanes.transform, new Vector3(xs[l], 0, 0)).transform;
+			Transform lane = B.Obj("lane" + l, lanes.transform, Vector3.zero).transform;
 			for (int k = 0; k < 10; k++)
 			{
-				GameObject point = B.Obj("point" + k, lane, new Vector3(0, 0, 10 + 20 * k));
+				GameObject point = Along(B.Obj("point" + k, lane, Vector3.zero), bend, 10 + 20 * k, xs[l], 0);
 				point.AddComponent<MeshRenderer>();
 				if (l < 2)
-					point.transform.localEulerAngles = new Vector3(0, 180, 0);
+					point.transform.Rotate(0, 180, 0);
 			}
 		}
-		part.randomizerObject = B.Trigger("randomizerTrigger", p.transform, new Vector3(0, 1, 100), across, road, "setUpNextPart");
-		part.checkPointStarter = CheckPoint("checkPointStarter", p.transform, road, "startCheckPoint");
-		part.checkPoint = CheckPoint("checkPoint", p.transform, road, "checkPointTrigger");
-		part.checkPointMode2 = CheckPoint("checkPointMode2", p.transform, road, "checkPointMode2");
+		part.randomizerObject = Along(B.Trigger("randomizerTrigger", p.transform, Vector3.zero, across, road, "setUpNextPart"), bend, 100, 0, 1);
+		part.checkPointStarter = CheckPoint("checkPointStarter", p.transform, bend, road, "startCheckPoint");
+		part.checkPoint = CheckPoint("checkPoint", p.transform, bend, road, "checkPointTrigger");
+		part.checkPointMode2 = CheckPoint("checkPointMode2", p.transform, bend, road, "checkPointMode2");
 		part.railingHolders = B.Obj("railings", p.transform, Vector3.zero).transform;
-		B.Obj("railing", part.railingHolders, new Vector3(-10, 0, 50));
-		B.Obj("railing", part.railingHolders, new Vector3(10, 0, 150));
+		Along(B.Obj("railing", part.railingHolders, Vector3.zero), bend, 50, -10, 0);
+		Along(B.Obj("railing", part.railingHolders, Vector3.zero), bend, 150, 10, 0);
 		part.nearObjectHolders = B.Obj("nearObjects", p.transform, Vector3.zero).transform;
 		for (int k = 0; k < 3; k++)
-			B.Obj("nearObject", part.nearObjectHolders, new Vector3(0, 0, 40 + 60 * k));
+			Along(B.Obj("nearObject", part.nearObjectHolders, Vector3.zero), bend, 40 + 60 * k, 0, 0);
 		part.fillerHolders = B.Obj("fillers", p.transform, Vector3.zero).transform;
 		part.farObjectHolders = B.Obj("far", p.transform, Vector3.zero).transform;
 		part.desertEnv = B.Obj("desertEnv", p.transform, Vector3.zero);
@@ -401,13 +396,31 @@ public static partial class MainScene
 		part.snowEnvVariation = B.Obj("snowEnvVariation", part.snowEnv.transform, Vector3.zero).transform;
 		B.Obj("variation0", part.snowEnvVariation, Vector3.zero);
 		B.Obj("variation1", part.snowEnvVariation, Vector3.zero);
-		B.Trigger("ground", p.transform, new Vector3(0, -1, 100), new Vector3(30, 1.2f, 200), r.Bike, "jumpConditionReSeting");
+		// One box under the whole part, bend included.
+		B.Trigger("ground", p.transform, new Vector3(17 * bend, -1, 100), new Vector3(30 + 35 * bend * bend, 1.2f, 200), r.Bike, "jumpConditionReSeting");
 		return part;
 	}
 
-	static GameObject CheckPoint(string name, Transform part, RoadManager road, string method)
+	// Places go d along the part's centre line and offset to its right, at height y, turned with
+	// the road: a bend turns 20 degrees over the part's 200 and ends where the next part starts.
+	static GameObject Along(GameObject go, int bend, float d, float offset, float y)
 	{
-		GameObject go = B.Obj(name, part, new Vector3(0, 1, 150));
+		float yaw = 0;
+		Vector3 centre = new Vector3(0, y, d);
+		if (bend != 0)
+		{
+			double radius = 200 / (System.Math.PI / 9), turn = d / radius;
+			centre = new Vector3((float)(bend * radius * (1 - System.Math.Cos(turn))), y, (float)(radius * System.Math.Sin(turn)));
+			yaw = (float)(bend * turn * 180 / System.Math.PI);
+		}
+		go.transform.localRotation = Quaternion.Euler(0, yaw, 0);
+		go.transform.localPosition = centre + go.transform.localRotation * new Vector3(offset, 0, 0);
+		return go;
+	}
+
+	static GameObject CheckPoint(string name, Transform part, int bend, RoadManager road, string method)
+	{
+		GameObject go = Along(B.Obj(name, part, Vector3.zero), bend, 150, 0, 1);
 		go.tag = "Check_Point";
 		B.Box(go, across, true);
 		go.AddComponent<disableSelfOnHit>().onHit.AddListener(road, method);
