@@ -53,24 +53,15 @@ public class MenuTests
 		}
 	}
 
-	[Fact]
-	public void PlayVRSavesTheModeAndLoadsMain()
+	[Theory]
+	[InlineData("playVR", "1")]
+	[InlineData("playNormal", "0")]
+	public void PlaySavesTheModeAndLoadsMain(string button, string vrMode)
 	{
 		using (Harness h = new Harness())
 		{
-			h.Run("look playVR", "wait 3");
-			Assert.Equal("1", h.Pref("Pref_VRmode"));
-			Assert.Equal("Main", Engine.sceneName);
-		}
-	}
-
-	[Fact]
-	public void PlayNormalSavesTheMode()
-	{
-		using (Harness h = new Harness())
-		{
-			h.Run("look playNormal", "wait 3");
-			Assert.Equal("0", h.Pref("Pref_VRmode"));
+			h.Run("look " + button, "wait 3");
+			Assert.Equal(vrMode, h.Pref("Pref_VRmode"));
 			Assert.Equal("Main", Engine.sceneName);
 		}
 	}
