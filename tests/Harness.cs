@@ -18,6 +18,8 @@ public class Harness : System.IDisposable
 		File.WriteAllLines(prefs, prefLines);
 		System.Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
 		Engine.Reset();
+		// Repeatable unless the test seeds otherwise.
+		Random.InitState(1);
 		Scenes.Register(gamepad);
 		Engine.LoadScene(scene);
 		commands = new Commands(output);
