@@ -13,12 +13,10 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values().ContainsKey(key); }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
-
-        public static int GetInt(string key, int defaultValue)
+        public static int GetInt(string key)
         {
             int v;
-            return Values().TryGetValue(key, out v) ? v : defaultValue;
+            return Values().TryGetValue(key, out v) ? v : 0;
         }
 
         public static void SetInt(string key, int value)
