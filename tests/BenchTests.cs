@@ -6,11 +6,6 @@ using Xunit;
 // Jobs 25 to 32: the bench of parts behind the rider in the garage, and the parts of a ride.
 public class BenchTests
 {
-	static string Gaze(Harness h, string target)
-	{
-		return h.Run("look textBikeSelect", "wait 0.2", "look " + target, "wait 2.5", "show");
-	}
-
 	static T Part<T>(Harness h, string name) where T : Component
 	{
 		return h.Find(name).GetComponent<T>();
@@ -21,12 +16,12 @@ public class BenchTests
 	{
 		using (Harness h = new Harness("Main"))
 		{
-			Assert.Contains("audio sfxPlayer: notifAlert", Gaze(h, "playSfx"));
-			Assert.Contains("audio bgMusicPlayer: bgMusic", Gaze(h, "changeMusic"));
-			Assert.DoesNotContain("bgMusicPlayer", Gaze(h, "stopMusic"));
-			Gaze(h, "changeMusic");
-			Gaze(h, "playSfx");
-			string all = Gaze(h, "stopAllSounds");
+			Assert.Contains("audio sfxPlayer: notifAlert", h.Gaze("playSfx"));
+			Assert.Contains("audio bgMusicPlayer: bgMusic", h.Gaze("changeMusic"));
+			Assert.DoesNotContain("bgMusicPlayer", h.Gaze("stopMusic"));
+			h.Gaze("changeMusic");
+			h.Gaze("playSfx");
+			string all = h.Gaze("stopAllSounds");
 			Assert.DoesNotContain("bgMusicPlayer", all);
 			Assert.DoesNotContain("sfxPlayer", all);
 
@@ -72,9 +67,9 @@ public class BenchTests
 			h.Run("wait 0.1");
 			Assert.False(h.Find("panel0Elements").activeSelf);
 			Assert.True(h.Find("panel1Elements").activeSelf);
-			Assert.Contains("text title: Panel 0", Gaze(h, "panel0Button"));
+			Assert.Contains("text title: Panel 0", h.Gaze("panel0Button"));
 			Assert.False(h.Find("panel1Elements").activeSelf);
-			Assert.Contains("text title: Panel 1", Gaze(h, "panel1Button"));
+			Assert.Contains("text title: Panel 1", h.Gaze("panel1Button"));
 			Assert.False(h.Find("panel0Elements").activeSelf);
 		}
 	}
@@ -84,7 +79,7 @@ public class BenchTests
 	{
 		using (Harness h = new Harness("Main"))
 		{
-			Gaze(h, "setUpGrid");
+			h.Gaze("setUpGrid");
 			string Neighbours(int i) => string.Join(" ", Part<PointForMover>(h, "gridPoint" + i).approachablePoints.Select(p => p.index).OrderBy(n => n));
 			Assert.Equal("1 3 4", Neighbours(0));
 			Assert.Equal("1 4 5", Neighbours(2));
@@ -93,7 +88,7 @@ public class BenchTests
 			Assert.Equal("4 5 7", Neighbours(8));
 
 			PointBasedMover mover = Part<PointBasedMover>(h, "mover");
-			Gaze(h, "moveRandomly");
+			h.Gaze("moveRandomly");
 			var visited = new List<PointForMover> { mover.currentPoint };
 			for (int i = 0; i < 40; i++)
 			{
@@ -106,7 +101,7 @@ public class BenchTests
 			}
 			Assert.True(visited.Count >= 4);
 
-			Gaze(h, "stopMoving");
+			h.Gaze("stopMoving");
 			Vector3 stopped = mover.mover.position;
 			h.Run("wait 1");
 			Assert.Equal(stopped, mover.mover.position);
@@ -162,7 +157,7 @@ public class BenchTests
 			Assert.NotEqual(roachAngle, roachSprite.localEulerAngles.z);
 			Assert.Equal("roach", Part<tk2dSpriteAnimator>(h, "roach").clipName);
 
-			Gaze(h, "randomNumberTest");
+			h.Gaze("randomNumberTest");
 			Assert.InRange(int.Parse(Part<tk2dTextMesh>(h, "number").text), 0, 99);
 			Assert.True(h.Find("blink0").activeSelf && h.Find("blink1").activeSelf && h.Find("blink2").activeSelf);
 		}
@@ -175,7 +170,7 @@ public class BenchTests
 		{
 			RoadPartManager scroller = Part<RoadPartManager>(h, "roadScroller");
 			RoadPart front = scroller.parts[0];
-			Gaze(h, "roadScrollerStart");
+			h.Gaze("roadScrollerStart");
 			Assert.Equal(front, scroller.parts[1]);
 			h.Run("look bike1Display", "wait 2.5");
 			Transform last = scroller.parts[1].transform, rider = Root.ins.character.transform;

@@ -4,25 +4,19 @@ using Xunit;
 // Jobs 8, 11 (gamepad), 22 and 23: the VR toggles, the gamepad, its mapper and the mouse.
 public class ControlsTests
 {
-	// Looks at the sign (nothing gaze-able) first, so that each look is a new gaze.
-	static string Gaze(Harness h, string target)
-	{
-		return h.Run("look textBikeSelect", "wait 0.2", "look " + target, "wait 2.5", "show");
-	}
-
 	[Fact]
 	public void VrAndDistortionButtonsToggle()
 	{
 		using (Harness h = new Harness("Main"))
 		{
 			Assert.False(Root.ins.CB.VRModeEnabled);
-			Gaze(h, "vrButton");
+			h.Gaze("vrButton");
 			Assert.True(Root.ins.CB.VRModeEnabled);
-			Gaze(h, "vrButton");
+			h.Gaze("vrButton");
 			Assert.False(Root.ins.CB.VRModeEnabled);
-			Gaze(h, "distortionButton");
+			h.Gaze("distortionButton");
 			Assert.Equal(Cardboard.DistortionCorrectionMethod.None, Root.ins.CB.DistortionCorrection);
-			Gaze(h, "distortionButton");
+			h.Gaze("distortionButton");
 			Assert.Equal(Cardboard.DistortionCorrectionMethod.Unity, Root.ins.CB.DistortionCorrection);
 		}
 	}
@@ -54,7 +48,7 @@ public class ControlsTests
 		using (Harness h = new Harness("Main"))
 		{
 			gamepadMapper mapper = h.Find("gamepadMapper").GetComponent<gamepadMapper>();
-			Gaze(h, "gamepadButton");
+			h.Gaze("gamepadButton");
 			Assert.True(mapper.elements.activeSelf);
 			Assert.Equal("Configuring gamepad...", mapper.btnMesh.text);
 
@@ -70,7 +64,7 @@ public class ControlsTests
 			h.Run("key Joystick1Button5");
 			Assert.Equal(KeyCode.Joystick1Button5, mapper.gamepadBridge.buttonsKeyCodes[0]);
 
-			Gaze(h, "gamepadButton");
+			h.Gaze("gamepadButton");
 			Assert.False(mapper.elements.activeSelf);
 			Assert.Equal("Configure gamepad", mapper.btnMesh.text);
 		}

@@ -242,7 +242,7 @@ public class EventTests
 		{
 			h.Run("seed 1");
 			foreach (string target in new[] { "gear", "time", "bike1Display" })
-				h.Run("look textBikeSelect", "wait 0.2", "look " + target, "wait 2.5");
+				h.Gaze(target);
 			Assert.Equal(GameManager.gameMode.timeTrail, Root.ins.game.mode);
 			Assert.True(Until(h, () => Shows("checkPointMode2"), 10));
 			// The countdown shows 50, then runs on from the shrunk 48.5.

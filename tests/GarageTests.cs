@@ -4,12 +4,6 @@ using Xunit;
 public class GarageTests
 {
 	// Looks at the sign first (nothing gaze-able), so that each look is a new gaze, then holds
-	// the gaze on the target for the given seconds.
-	static string Gaze(Harness h, string target, string seconds = "2.5")
-	{
-		return h.Run("look textBikeSelect", "wait 0.2", "look " + target, "wait " + seconds, "show");
-	}
-
 	static garageBike Garage(Harness h)
 	{
 		return h.Find("garage").GetComponent<garageBike>();
@@ -22,7 +16,7 @@ public class GarageTests
 		{
 			h.Run("wait 0.1");
 			Assert.True(Root.ins.game.inGarage);
-			Gaze(h, "bike1Display");
+			h.Gaze("bike1Display");
 			Assert.False(Root.ins.game.inGarage);
 			Assert.False(h.Find("garage").activeSelf);
 		}
@@ -34,7 +28,7 @@ public class GarageTests
 		using (Harness h = new Harness("Main"))
 		{
 			garageBike gb = Garage(h);
-			Assert.Contains("text buyNowCall: Buy this bike?", Gaze(h, "bike2Display"));
+			Assert.Contains("text buyNowCall: Buy this bike?", h.Gaze("bike2Display"));
 			Assert.True(gb.buyNowCall.activeSelf);
 			Assert.True(gb.buyNow.color.a > 0);
 			Assert.Equal(gb.colorDull, gb.showRoom.color);
@@ -42,10 +36,10 @@ public class GarageTests
 
 			// The side collider is gaze-able once the modes are shown and timeTrailBuy darkened
 			// the backdrop.
-			Gaze(h, "gear");
-			Gaze(h, "timeTrailBuy", "0.5");
+			h.Gaze("gear");
+			h.Gaze("timeTrailBuy", "0.5");
 			Assert.True(h.Find("blackOutLeft").GetComponent<tk2dSprite>().color.a > 0);
-			Gaze(h, "sideCollider", "1");
+			h.Gaze("sideCollider", "1");
 			Assert.False(gb.buyNowCall.activeSelf);
 			Assert.Equal(gb.showroomColor, gb.showRoom.color);
 			Assert.Equal(0f, h.Find("blackOutLeft").GetComponent<tk2dSprite>().color.a);
@@ -57,8 +51,8 @@ public class GarageTests
 	{
 		using (Harness h = new Harness("Main"))
 		{
-			Gaze(h, "bike2Display");
-			Gaze(h, "buyBlue");
+			h.Gaze("bike2Display");
+			h.Gaze("buyBlue");
 			Assert.Null(h.Pref("bike2"));
 			Assert.False(Root.ins.Prefs.bike2);
 			Assert.Equal(0f, Root.ins.Prefs.message.color.a);
@@ -66,7 +60,7 @@ public class GarageTests
 			OnePF.OpenIAB.SetPaidForTest(true);
 			try
 			{
-				Gaze(h, "buyBlue");
+				h.Gaze("buyBlue");
 			}
 			finally
 			{
@@ -84,15 +78,15 @@ public class GarageTests
 		using (Harness h = new Harness("Main"))
 		{
 			Assert.False(h.Find("double").activeInHierarchy);
-			Gaze(h, "gear");
+			h.Gaze("gear");
 			Assert.True(h.Find("double").activeInHierarchy);
 			Assert.True(h.Find("timeTrailBuy").activeInHierarchy);
-			Gaze(h, "double");
+			h.Gaze("double");
 			Assert.Equal(GameManager.gameMode.doubleSide, Root.ins.game.mode);
-			Gaze(h, "single");
+			h.Gaze("single");
 			Assert.Equal(GameManager.gameMode.singleSide, Root.ins.game.mode);
 			// Looking at time meets timeTrailBuy: the backdrop darkens and the mode stays.
-			Gaze(h, "time");
+			h.Gaze("time");
 			Assert.Equal(8, h.Find("sideCollider").layer);
 			Assert.Equal(GameManager.gameMode.singleSide, Root.ins.game.mode);
 		}
@@ -103,9 +97,9 @@ public class GarageTests
 	{
 		using (Harness h = new Harness("Main", false, "modeTime=1"))
 		{
-			Gaze(h, "gear");
+			h.Gaze("gear");
 			Assert.False(h.Find("timeTrailBuy").activeInHierarchy);
-			Gaze(h, "time");
+			h.Gaze("time");
 			Assert.Equal(GameManager.gameMode.timeTrail, Root.ins.game.mode);
 		}
 	}
@@ -116,11 +110,11 @@ public class GarageTests
 		using (Harness h = new Harness("Main", false, "FirstTime=1"))
 		{
 			Assert.False(h.Find("snow").activeInHierarchy);
-			Gaze(h, "envButton");
+			h.Gaze("envButton");
 			Assert.True(h.Find("desert").activeInHierarchy);
-			Gaze(h, "snow");
+			h.Gaze("snow");
 			Assert.Equal(GameManager.Env.Snow, Root.ins.game.env);
-			Gaze(h, "bike1Display");
+			h.Gaze("bike1Display");
 			RoadManager road = Root.ins.game.road;
 			Assert.NotEqual(road.desertFog, road.snowFog);
 			Assert.Equal(road.snowFog, RenderSettings.fogColor);

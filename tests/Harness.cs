@@ -34,6 +34,12 @@ public class Harness : System.IDisposable
 		return output.ToString();
 	}
 
+	// Looks at the sign (nothing gaze-able) first, so that each look is a new gaze; returns show.
+	public string Gaze(string target, string seconds = "2.5")
+	{
+		return Run("look textBikeSelect", "wait 0.2", "look " + target, "wait " + seconds, "show");
+	}
+
 	public GameObject Find(string name)
 	{
 		foreach (GameObject go in Engine.objects)
