@@ -127,6 +127,7 @@ public class Character : MonoBehaviour {
         // The garage is reached after reStartTime seconds, 6 by default, whether or not the crash
         // effect is shown.
         StartCoroutine(restart(reStartTime));
+        StartCoroutine(reset_c());
 
         // Without the hit effect, no sound or physics is applied.
         if (!makeHitEffect)

@@ -252,6 +252,13 @@ public class RideTests
 			Assert.True(Root.ins.game.inGarage);
 			Assert.True(Root.ins.game.garage.activeSelf);
 			Assert.Equal(Root.ins.game.garageSpot.position, Rider);
+
+			// The rider is back on a kinematic bike: gazing at bike 1 starts a new ride.
+			h.Gaze("bike1Display");
+			Assert.False(Root.ins.game.inGarage);
+			float speed = Root.ins.Bike.bikeSpeed;
+			h.Run(Frames(70));
+			Assert.Equal(speed + 1, Root.ins.Bike.bikeSpeed);
 		}
 	}
 
