@@ -78,6 +78,14 @@ public class GameManager : MonoBehaviour {
 	public void gotoGarage(){
 		inGarage = true;
 		Root.ins.policeIntatiate.stopPolice();
+		// The ride's checkpoint run (on the road) and trail (its timers on the bike) end with it:
+		// their texts fade or clear, and the nitro sound that resetSpeed would stop ends too.
+		road.StopAllCoroutines();
+		Root.ins.Bike.StopAllCoroutines();
+		Root.ins.animations.fadeOut(Root.ins.Bike.inGameText, 1);
+		Root.ins.Bike.checkPointTimer.text = string.Empty;
+		Root.ins.audioHandler.bikeAudioOtherSingleTon.Stop();
+		collectibleItem1 = false;
 		setactivechild.instance.reset();
 		Root.ins.character.goTo(garageSpot);
 		garage.SetActive(true);

@@ -173,15 +173,29 @@ public class EventTests
 		}
 	}
 
-	[Fact]
-	public void FourStarTrailWithoutAlarmsCrashes()
+	// Riding straight on, the rider does not steer to the alarms: the trail ends in a crash. Left
+	// for the garage, it ends there: no timer, and the next ride neither spawns alarms nor fails it.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void FourStarTrailEndsInACrashOrWithTheRide(bool leave)
 	{
 		using (Harness h = Ride(12))
 		{
-			// Riding straight on, the rider does not steer to the alarms.
 			Assert.True(Until(h, () => Police.timeTrail, 90));
 			Assert.Equal(Root.ins.timeTrailTwoText, Shown());
 			Assert.True(Root.ins.game.collectibleItem1);
+			if (leave)
+			{
+				Assert.True(Until(h, () => Bike.checkPointTimer.text != "", 10));
+				h.Run("key Escape", "key Escape", "wait 0.2");
+				Assert.Equal("", Bike.checkPointTimer.text);
+				h.Gaze("bike1Display");
+				Assert.False(Root.ins.game.inGarage);
+				Assert.False(Until(h, () => Shows("Alarm(Clone)") || Bike.checkPointTimer.text != "", 45));
+				Assert.Equal(150, Bike.topSpeed);
+				return;
+			}
 			Assert.True(Until(h, () => !Root.ins.character.isMoving, 50));
 			Assert.True(Root.ins.game.itemCollected < 4);
 			Assert.Equal(Root.ins.timeTrailTwoDieText, Shown());
@@ -222,12 +236,24 @@ public class EventTests
 		}
 	}
 
-	[Fact]
-	public void CheckpointRunTimeoutCrashes()
+	// A checkpoint run ends in a crash when its time is up; left for the garage during its intro, it
+	// ends there: no countdown, timer or "Time is up!".
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void CheckpointRunEndsInATimeoutCrashOrWithTheRide(bool leave)
 	{
 		using (Harness h = Ride(16))
 		{
 			Assert.True(Until(h, () => Road.checkPointStartBool, 60));
+			if (leave)
+			{
+				h.Run("key Escape", "key Escape");
+				Assert.True(Root.ins.game.inGarage);
+				Assert.False(Until(h, () => Shows("count3") || Bike.checkPointTimer.text != "" || Shown() == Root.ins.timeTrailOneDieText, 40));
+				Assert.Equal("", Shown());
+				return;
+			}
 			// Off the road no checkpoint comes.
 			SteerTo(h, -40, 5);
 			Assert.True(Until(h, () => !Root.ins.character.isMoving, 40));
