@@ -18,6 +18,11 @@ public class gazeCaster : MonoBehaviour {
 			// Enter is fired once per newly looked-at object, not every frame the gaze stays on
 			// it.
 			if(hit.transform!=lastTransformHit){
+				// Moving straight from one object onto another ends the gaze on the first.
+				if(lastTransformHit!=null){
+					lastTransformHit.GetComponent<gazeInteract>().rayOut();
+					lastTransformHit = null;
+				}
 				try{
 					gi = hit.transform.GetComponent<gazeInteract>();
 				}catch{
@@ -30,8 +35,6 @@ public class gazeCaster : MonoBehaviour {
 		}
 		else{
 			if(lastTransformHit!=null){
-				// Exit is sent only when the ray hits nothing, so sliding straight from one object
-				// to another never calls rayOut on the first.
 				lastTransformHit.GetComponent<gazeInteract>().rayOut();
 				lastTransformHit = null;
 			}

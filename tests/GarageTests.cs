@@ -28,7 +28,9 @@ public class GarageTests
 		using (Harness h = new Harness("Main"))
 		{
 			garageBike gb = Garage(h);
-			Assert.Contains("text buyNowCall: Buy this bike?", h.Gaze("bike2Display"));
+			// Straight from bike 1 to bike 2: bike 1's gaze ends and the selection is bike 2's.
+			h.Run("look bike1Display", "wait 1");
+			Assert.Contains("text buyNowCall: Buy this bike?", h.Run("look bike2Display", "wait 2.5", "show"));
 			Assert.True(gb.buyNowCall.activeSelf);
 			Assert.True(gb.buyNow.color.a > 0);
 			Assert.Equal(gb.colorDull, gb.showRoom.color);
