@@ -87,7 +87,7 @@ public class RoadPart : MonoBehaviour
 					continue;
 				}
 			}
-			if (Random.Range (0, 5) == 1 && manager.areaName == "desert") {
+			if (Random.Range (0, 5) == 1 && manager.areaName == "desert" && !barricatesPlaced) {
 				int randomnObjecIndex = Random.Range (0, nearObjectsAvailable);
 				objectsPool.spawn (manager.areaName + "_nearObject_" + randomnObjecIndex.ToString ("00"), Vector3.zero, nearObjectHolders.GetChild (i), true, Vector3.zero);
 			}

@@ -162,11 +162,13 @@ public class EventTests
 	[Fact]
 	public void BarricadesFollowThreeStars()
 	{
-		using (Harness h = Ride(11))
+		using (Harness h = Ride(28))
 		{
 			Assert.True(Until(h, () => Stars() == "three", 20));
 			Assert.True(Until(h, () => Shows("PoliceBarricates(Clone)"), 60));
 			Assert.Contains(PartOf("PoliceBarricates(Clone)"), new[] { "p1 (0)", "p1 (1)", "p1 (2)" });
+			// On this ride the near-object roll succeeds too: the barricades keep their holder.
+			Assert.Equal(1, Active("PoliceBarricates(Clone)").transform.parent.childCount);
 			Assert.Equal("four", Stars());
 			Assert.True(Police.barricates);
 			Assert.False(Police.policeActivated);
