@@ -125,6 +125,6 @@ public class CharacterHead : MonoBehaviour {
 		Root.ins.CB.Recenter ();
 
 		cameraShake.localPosition = new Vector3(0,0,0);
-		cameraShake.rotation = new Quaternion (0,0,0,0);
+		cameraShake.rotation = Quaternion.identity;
 	}
 }

@@ -176,11 +176,9 @@ public class RoadManager : MonoBehaviour {
 		checkPointBool = false;
 
 		parts[0].transform.position = new Vector3 (0, 0, -30);
-		// An all-zero quaternion is not normalised; the rotation stays at whatever Unity makes of
-		// it.
-		parts[0].transform.rotation = new Quaternion (0, 0, 0, 0);
+		parts[0].transform.rotation = Quaternion.identity;
 		parts[1].transform.position =parts[0].endPoint.transform.position ;
-		parts[1].transform.rotation = new Quaternion (0, 0, 0, 0);
+		parts[1].transform.rotation = Quaternion.identity;
 
 		parts[0].randomizerObject.SetActive(true);
 		parts[1].randomizerObject.SetActive(true);
