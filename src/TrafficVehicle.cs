@@ -145,7 +145,7 @@ public class TrafficVehicle : MonoBehaviour
 					RaycastHit hit;
 					if(!Physics.SphereCast(transform.position, 2.0f , transform.right, out hit, 20f, mask))
 					{
-						StartCoroutine(IndicatorGlow(Indicatorleft));
+						StartCoroutine(IndicatorGlow(Indicatorright));
 						currentLane++;
 					}
 				}
