@@ -43,7 +43,7 @@ public class PoliceVan : MonoBehaviour
 
 	public static PoliceVan instance;
 
-	void Start ()
+	void Awake ()
 	{
 		instance = this;
 		// The van's resting offset behind the bike; OnEnable and makeChase restore it.
