@@ -72,9 +72,9 @@ public static partial class MainScene
 		mover.speed = 50;
 		mover.mover = B.Obj("moverBody", mover.transform, Vector3.zero).transform;
 
-		GameObject randomNumber = B.Obj("randomNumber", null, new Vector3(0, 8, -16));
-		dfgdgf dice = randomNumber.AddComponent<dfgdgf>();
-		dice.msg = B.Text("number", randomNumber.transform, Vector3.zero, "");
+		GameObject randomNumberObj = B.Obj("randomNumber", null, new Vector3(0, 8, -16));
+		randomNumber dice = randomNumberObj.AddComponent<randomNumber>();
+		dice.msg = B.Text("number", randomNumberObj.transform, Vector3.zero, "");
 
 		RoadPartManager scroller = RoadScroller();
 
@@ -120,7 +120,7 @@ public static partial class MainScene
 		bug.spawnRange = 1;
 
 		GameObject blinker = B.Obj("blinker", null, new Vector3(-12, -4, -6));
-		blinker.AddComponent<sdasd>();
+		blinker.AddComponent<blinkChildren>();
 		for (int i = 0; i < 3; i++)
 			B.Sprite("blink" + i, blinker.transform, new Vector3(i, 0, 0), "light", Color.white);
 

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Each call shows or prints a fresh whole number from 0 to 99, since the int overload of
 /// Random.Range excludes its upper bound.
 /// </summary>
-public class dfgdgf : MonoBehaviour {
+public class randomNumber : MonoBehaviour {
 
 	public tk2dTextMesh msg;
 	public void test(){

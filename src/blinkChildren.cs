@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class sdasd : MonoBehaviour {
+public class blinkChildren : MonoBehaviour {
 	// Use this for initialization
 	IEnumerator Start () {
 		// Each child in turn is hidden, then shown again one second later, so n children take n
