@@ -11,14 +11,13 @@ public class Buttons : MonoBehaviour
     public tk2dSprite garageImage;
     bool canExit = false;
     bool canGoGarage = false;
-    bool quite = false;
+    bool quitting = false;
     public GameObject exitImageObj;
     public GameObject garageImageObj;
     void Start()
     {
         controller.btn_a += new System.Action(cardBoardClick);
     }
-    int bbht;
     void Update()
     {
 
@@ -26,10 +25,10 @@ public class Buttons : MonoBehaviour
         {
             StartCoroutine("garageScene");
         }
-        else if (Input.GetKeyDown(KeyCode.Escape) && Root.ins.game.inGarage && canExit && !quite)
+        else if (Input.GetKeyDown(KeyCode.Escape) && Root.ins.game.inGarage && canExit && !quitting)
         {
             // Keeps Quit from being requested more than once.
-            quite = true;
+            quitting = true;
             Application.Quit();
         }
         else if (Input.GetKeyDown(KeyCode.Escape) && !Root.ins.game.inGarage && !canGoGarage)

@@ -46,7 +46,7 @@ public class CullingManager : MonoBehaviour {
 		aliveParts.Clear();
 
         // Offsets for the four side neighbours and the cell itself. Diagonals are not included.
-        Vector2[] detailsPipe = new Vector2[]{
+        Vector2[] neighbourOffsets = new Vector2[]{
             new Vector2(0,1),
             new Vector2(1,0),
             new Vector2(0,-1),
@@ -54,9 +54,9 @@ public class CullingManager : MonoBehaviour {
             new Vector2(0,0),
         };
 
-        for (int i = 0; i < detailsPipe.Length; i++) {
-            float xindex  = detailsPipe[i].x;
-            float yindex = detailsPipe[i].y;
+        for (int i = 0; i < neighbourOffsets.Length; i++) {
+            float xindex  = neighbourOffsets[i].x;
+            float yindex = neighbourOffsets[i].y;
             // Offsets outside the grid throw and are skipped, so edge cells simply get fewer
             // neighbours.
             try {

@@ -32,15 +32,15 @@ public class gazeInteract : MonoBehaviour {
 	bool canFocus = true;
 
 	bool gotHit;
-	bool crr; 
+	bool isLoading; 
 
 	//start the sprite nexttime the default is "tr" which is a blank sprite
 
 	public void rayHit(){
 		actionOnGazeEnter ();
 		gotHit = true;
-		// crr stops a second loading coroutine from starting while one is already running.
-		if(!crr)
+		// isLoading stops a second loading coroutine from starting while one is already running.
+		if(!isLoading)
 			startLoading();
 
 	}
@@ -57,7 +57,7 @@ public class gazeInteract : MonoBehaviour {
 	}
 
 	IEnumerator loading(){
-		crr = true;
+		isLoading = true;
 		while(gotHit){
 			t++;
 
@@ -84,7 +84,7 @@ public class gazeInteract : MonoBehaviour {
 
 	void stopLoading(){
 		StopCoroutine ("loading");
-		crr = false;
+		isLoading = false;
 		// Resetting t makes the next gaze start the ring from empty.
 		t = 0;
 		SetSprite ("tr");

@@ -20,7 +20,7 @@ public class rotator : MonoBehaviour {
 
     }
 
-    IEnumerator flollowingAngle()
+    IEnumerator followingAngle()
     {
         while (isFollowing || isCoolingDown)
         {
@@ -44,9 +44,9 @@ public class rotator : MonoBehaviour {
     }
 
 	public void unFollow(){
-        StartCoroutine(unflollowingAngle());
+        StartCoroutine(unfollowingAngle());
 	}
-    IEnumerator unflollowingAngle()
+    IEnumerator unfollowingAngle()
     {
         isCoolingDown = true;
         isFollowing = false;
@@ -54,7 +54,7 @@ public class rotator : MonoBehaviour {
         isCoolingDown = false;
 
 		if(!isFollowing){
-			StopCoroutine(flollowingAngle());
+			StopCoroutine(followingAngle());
 		}
     }
     /// <summary>
