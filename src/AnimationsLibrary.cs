@@ -17,7 +17,7 @@ public class AnimationsLibrary : MonoBehaviour {
 		for(int i = 1; i < fr + 1; i++)
 		{
 			// Fades from the starting alpha, so a half-faded sprite fades only what is left.
-			float a = Mathf.Lerp(cachedColor.a, 0, (float)i / fr);
+			float a = Mathf.Lerp(cachedColor.a, 0, i / fr);
 			_sprite.color =	new Color(cachedColor.r, cachedColor.g, cachedColor.b, a);
 			yield return new WaitForSeconds(0.033f);
 		}
@@ -38,7 +38,7 @@ public class AnimationsLibrary : MonoBehaviour {
 		float fr = _length * 30;
 		for(int i = 1; i < fr + 1; i++)
 		{
-			float a = Mathf.Lerp(cachedColor.a, 0, (float)i / fr);
+			float a = Mathf.Lerp(cachedColor.a, 0, i / fr);
 			_txtMesh.color =	new Color(cachedColor.r, cachedColor.g, cachedColor.b, a);
 			yield return new WaitForSeconds(0.033f);
 		}
@@ -60,7 +60,7 @@ public class AnimationsLibrary : MonoBehaviour {
 		for(int i = 1; i < fr + 1; i++)
 		{
 			// Always goes from alpha 0 to 1, whatever the starting alpha.
-			float a = Mathf.Lerp(0, 1, (float)i / fr);
+			float a = Mathf.Lerp(0, 1, i / fr);
 			_sprite.color = new Color(cachedColor.r, cachedColor.g, cachedColor.b, a);
 			yield return new WaitForSeconds(0.033f);
 		}
@@ -81,7 +81,7 @@ public class AnimationsLibrary : MonoBehaviour {
 		float fr = _length * 30;
 		for(int i = 1; i < fr + 1; i++)
 		{
-			float a = Mathf.Lerp(0, 1, (float)i / fr);
+			float a = Mathf.Lerp(0, 1, i / fr);
 			_txtMesh.color = new Color(cachedColor.r, cachedColor.g, cachedColor.b, a);
 			yield return new WaitForSeconds(0.033f);
 		}
@@ -99,9 +99,9 @@ public class AnimationsLibrary : MonoBehaviour {
 		for(int i = 1; i < l + 1; i++)
 		{
 			if(local)
-				transfrm.localPosition = Vector3.Lerp(initPos, finPos, (float)i / l * 1);
+				transfrm.localPosition = Vector3.Lerp(initPos, finPos, i / l);
 			else	
-				transfrm.position = Vector3.Lerp(initPos, finPos, (float)i / l * 1);
+				transfrm.position = Vector3.Lerp(initPos, finPos, i / l);
 			yield return new WaitForSeconds(0.03f);
 		}
 	}

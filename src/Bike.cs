@@ -268,7 +268,7 @@ public class Bike : MonoBehaviour
         Root.ins.animations.fadeIn(Root.ins.game.tutorialBus.transform.GetChild(3).gameObject.GetComponent<tk2dTextMesh>(), .5f);
         yield return new WaitForSeconds(2f);
         Root.ins.animations.fadeOut(Root.ins.game.tutorialBus.transform.GetChild(3).gameObject.GetComponent<tk2dTextMesh>(), .25f, false);
-        StartCoroutine(Root.ins.game.disableSelf(Root.ins.game.tutorialBus.gameObject, 0.25f));
+        StartCoroutine(Root.ins.game.disableSelf(Root.ins.game.tutorialBus, 0.25f));
 
     }
 
@@ -391,8 +391,7 @@ public class Bike : MonoBehaviour
             {
                 // Each step moves the road tint 2% toward the normal mood, 50 steps over about
                 // 0.25s, before snapping to normal.
-                Color tempColor = Color.Lerp(RoadManager.instance.Mood.color, RoadManager.instance.normalMood, .02f);
-                RoadManager.instance.changeMood(tempColor);
+                RoadManager.instance.changeMood(Color.Lerp(RoadManager.instance.Mood.color, RoadManager.instance.normalMood, .02f));
                 yield return new WaitForSeconds(.005f);
 
             }
@@ -440,7 +439,7 @@ public class Bike : MonoBehaviour
     {
         if (Root.ins.game.firstTime)
         {
-            Root.ins.game.tutorialBus.gameObject.SetActive(true);
+            Root.ins.game.tutorialBus.SetActive(true);
             tutStart = true;
 
             Root.ins.game.intialTrailChild = 0;
@@ -460,7 +459,7 @@ public class Bike : MonoBehaviour
 
         rotFollow.instance.gameObject.SetActive(true);
 
-        Root.ins.game.tutorialBus.gameObject.SetActive(false);
+        Root.ins.game.tutorialBus.SetActive(false);
         tutStart = false;
 
             // Hides the in-game text by zeroing its alpha only.
@@ -468,8 +467,8 @@ public class Bike : MonoBehaviour
         acceleration = 1;
         transform.localPosition = initPos;
         transform.localEulerAngles = initRot;
-        transform.GetChild(0).transform.localRotation = new Quaternion(0, 0, 0, 1);
-        transform.GetChild(0).transform.localPosition = new Vector3(0, 0, 0);
+        transform.GetChild(0).localRotation = new Quaternion(0, 0, 0, 1);
+        transform.GetChild(0).localPosition = new Vector3(0, 0, 0);
 
         bikeState = bikeStates.normal;
         thr = 0;
@@ -598,8 +597,8 @@ public class Bike : MonoBehaviour
 
         // Yaw rate follows tilt, scaled by frame time and sensitivity, opposite in sign to the
         // tilt.
-        this.yBikeCal = -zRotation * Time.deltaTime * Root.ins.Bike.bikeSensetivty;
-        bikeTransform.Rotate(0, this.yBikeCal, 0);
+        yBikeCal = -zRotation * Time.deltaTime * Root.ins.Bike.bikeSensetivty;
+        bikeTransform.Rotate(0, yBikeCal, 0);
 
         if (zRotation > 5)
         {

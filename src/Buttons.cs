@@ -16,7 +16,7 @@ public class Buttons : MonoBehaviour
     public GameObject garageImageObj;
     void Start()
     {
-        controller.btn_a += new System.Action(cardBoardClick);
+        controller.btn_a += cardBoardClick;
     }
     void Update()
     {

@@ -133,7 +133,7 @@ public class Character : MonoBehaviour {
         if (!makeHitEffect)
             return;
 
-        Root.ins.audioHandler.bikeAudioOtherSingleTon.clip = Root.ins.audioHandler.bikeCrash as AudioClip;
+        Root.ins.audioHandler.bikeAudioOtherSingleTon.clip = Root.ins.audioHandler.bikeCrash;
         Root.ins.audioHandler.bikeAudioOtherSingleTon.Play();
         Root.ins.audioHandler.bikeAudioOtherSingleTon.loop = false;
 
@@ -210,7 +210,7 @@ public class Character : MonoBehaviour {
 		Root.ins.fot.instantiate (Vector3.zero,fotParent, "close call" , adrenalineColor, 0.5f);
 	}
 	public void adrenalineEarned(string _points){
-		Root.ins.fot.instantiate (Vector3.zero,fotParent, _points.ToString() , adrenalineColor, 0.5f);
+		Root.ins.fot.instantiate (Vector3.zero,fotParent, _points , adrenalineColor, 0.5f);
 	}
 
 

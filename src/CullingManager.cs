@@ -34,9 +34,7 @@ public class CullingManager : MonoBehaviour {
 	void setIndexes(){
 		for(int i=0;i<partsMatrix.rows.Length;i++){
 			for(int o=0;o<partsMatrix.rows[i].columns.Length;o++){
-				CullingPart tCull = partsMatrix.rows[i].columns[o].part.transform.GetComponent<CullingPart>();
-
-				tCull.index = new Vector2(i,o);
+				partsMatrix.rows[i].columns[o].part.index = new Vector2(i,o);
 			}
 		}
 	}
@@ -55,13 +53,11 @@ public class CullingManager : MonoBehaviour {
         };
 
         for (int i = 0; i < neighbourOffsets.Length; i++) {
-            float xindex  = neighbourOffsets[i].x;
-            float yindex = neighbourOffsets[i].y;
             // Offsets outside the grid throw and are skipped, so edge cells simply get fewer
             // neighbours.
             try {
-                int rowIndex = (int)(partIndex.x + xindex);
-                int columnIndex = (int)(partIndex.y + yindex);
+                int rowIndex = (int)(partIndex.x + neighbourOffsets[i].x);
+                int columnIndex = (int)(partIndex.y + neighbourOffsets[i].y);
                 CullingPart aliveP = partsMatrix.rows[rowIndex].columns[columnIndex].part;
                 if (aliveP != null)
                 {

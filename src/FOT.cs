@@ -28,7 +28,7 @@ public class FOT : MonoBehaviour {
         // and 0.6 s of hold.
         for (int i = 0; i < animationLength + 40; i++)
         {
-            fot_poolObject.selfTransform.localPosition = Vector3.Lerp(initPos, endPos, (float)i / animationLength * 1) ;
+            fot_poolObject.selfTransform.localPosition = Vector3.Lerp(initPos, endPos, i / animationLength) ;
             yield return new WaitForSeconds(0.015f);
         }
         Root.ins.commonPool.despawn(fot_poolObject.selfTransform);

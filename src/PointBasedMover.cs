@@ -58,7 +58,7 @@ public class PointBasedMover : MonoBehaviour {
 
 
 			for(int o=1;o<totalMovementTime+1;o++){
-				mover.position = Vector3.Lerp(currentPoint.transform.position,nextPoint.transform.position,(float)o / totalMovementTime*1f);
+				mover.position = Vector3.Lerp(currentPoint.transform.position,nextPoint.transform.position,o / totalMovementTime);
 
 				yield return new WaitForSeconds(0.03f);
 			}

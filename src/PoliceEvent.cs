@@ -195,7 +195,7 @@ public class PoliceEvent : MonoBehaviour
         policeFollwoing = false;
         dualAttack = false;
         closeCalls = 0;
-        StartCoroutine(Root.ins.game.disableSelf(policeVanInstance.gameObject, 4f));
+        StartCoroutine(Root.ins.game.disableSelf(policeVanInstance, 4f));
 
 
     }

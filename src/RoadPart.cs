@@ -250,7 +250,7 @@ public class RoadPart : MonoBehaviour
 		
 		for (int i = 0; i < trafficLanes.transform.childCount; i++)
 		{
-			Transform child = trafficLanes.transform.GetChild (i).transform;
+			Transform child = trafficLanes.transform.GetChild (i);
 			for (int j = 0; j < child.childCount; j++)
 			{
 				MeshRenderer mesh=child.GetChild (j).GetComponent<MeshRenderer> ();
@@ -268,7 +268,7 @@ public class RoadPart : MonoBehaviour
 			Root.ins.game.trafficDensity = 3;
 		} else if (Root.ins.policeIntatiate.policeActivated) {
 			Root.ins.game.trafficDensity = 20;
-		} else if (base.name == "p1 (3)" || base.name == "p1 (4)") {
+		} else if (name == "p1 (3)" || name == "p1 (4)") {
 			Root.ins.game.trafficDensity = 10;
 		} else if (Root.ins.game.mode == GameManager.gameMode.timeTrail) {
 			Root.ins.game.trafficDensity = 4;

@@ -39,14 +39,14 @@ public class modeSelection : MonoBehaviour {
 		// restores it.
 		sideCollider.layer = 8;
 		for(int i =0;i<blackOut.transform.childCount;i++)
-			Root.ins.animations.fadeIn(blackOut.transform.GetChild(i).transform.GetComponent<tk2dSprite>(),0.5f,false);
+			Root.ins.animations.fadeIn(blackOut.transform.GetChild(i).GetComponent<tk2dSprite>(),0.5f,false);
 	}
 	
 	public void setEnvSame(){
 		GearAnim.Play ();
 		sideCollider.layer = 0;
 		for(int i =0;i<blackOut.transform.childCount;i++)
-			Root.ins.animations.fadeOut(blackOut.transform.GetChild(i).transform.GetComponent<tk2dSprite>(),0.5f,false);
+			Root.ins.animations.fadeOut(blackOut.transform.GetChild(i).GetComponent<tk2dSprite>(),0.5f,false);
 	}
 	
 	void OnEnable(){

@@ -32,7 +32,7 @@ public class roach : MonoBehaviour {
 			x++;
 			// Turns by up to 30 degrees every 20 ticks, about every 0.5 s at 0.025 s per tick.
 			if(x%20 == 0)
-				movingTransform.Rotate(0,0, (float)Random.Range(-30, 30), Space.Self); 
+				movingTransform.Rotate(0,0, Random.Range(-30, 30), Space.Self); 
 			movingTransform.Translate(transform.up * Random.Range(0.0f, speed));
 
 			yield return new WaitForSeconds(0.025f);
@@ -44,7 +44,7 @@ public class roach : MonoBehaviour {
 		// Spawns somewhere in a square from 0 to spawnRange on both axes, facing a random
 		// whole-degree angle.
 		movingTransform.localPosition = new Vector3(Random.Range(-0.0f, spawnRange), Random.Range(-0.0f, spawnRange), 0);
-		movingTransform.localEulerAngles = new Vector3(0.0f, 0.0f, (float)Random.Range(0, 360));
+		movingTransform.localEulerAngles = new Vector3(0.0f, 0.0f, Random.Range(0, 360));
 	}
 	
 	void OnDisable()

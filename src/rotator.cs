@@ -63,7 +63,6 @@ public class rotator : MonoBehaviour {
     /// </summary>
     float eulerLerp(float from, float to, float t)
     {
-        float result = 0;
         if (from <= 360 && from >= 270 && to <= 90 && to >= 0)
         {
             from = 0 - (360 - from);
@@ -74,8 +73,7 @@ public class rotator : MonoBehaviour {
             from = 360 + from;
         }
         t = Mathf.Clamp01(t);
-        result = from + (to - from) * t;
-        return result;
+        return from + (to - from) * t;
     }
 
 	public void doNothing(){
