@@ -467,8 +467,8 @@ public class Bike : MonoBehaviour
         acceleration = 1;
         transform.localPosition = initPos;
         transform.localEulerAngles = initRot;
-        transform.GetChild(0).localRotation = new Quaternion(0, 0, 0, 1);
-        transform.GetChild(0).localPosition = new Vector3(0, 0, 0);
+        transform.GetChild(0).localRotation = Quaternion.identity;
+        transform.GetChild(0).localPosition = Vector3.zero;
 
         bikeState = bikeStates.normal;
         thr = 0;

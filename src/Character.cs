@@ -180,7 +180,7 @@ public class Character : MonoBehaviour {
 
 
 	public void reset(){
-		transform.position = new Vector3 (0, 0, 0);
+		transform.position = Vector3.zero;
 
 		// Undoes the crash physics from Hit so the next ride starts with kinematic triggers.
 		foreach (BoxCollider col in bikeTrans.GetComponents<BoxCollider>())

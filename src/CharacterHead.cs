@@ -124,7 +124,7 @@ public class CharacterHead : MonoBehaviour {
 		// The VR view is recentered so the new ride faces straight ahead.
 		Root.ins.CB.Recenter ();
 
-		cameraShake.localPosition = new Vector3(0,0,0);
+		cameraShake.localPosition = Vector3.zero;
 		cameraShake.rotation = Quaternion.identity;
 	}
 }

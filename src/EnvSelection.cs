@@ -42,22 +42,22 @@ public class EnvSelection : MonoBehaviour {
 	public void onFocusEnter(){
 		// The crosshair is hidden while gazing at an option and shown again on exit or on choosing
 		// one.
-		crossHair.color = new Color (0,0,0,0);
+		crossHair.color = Color.clear;
 
 	}
 
 	public void onFocusExit(){
-		crossHair.color = new Color (1,1,1,1);
+		crossHair.color = Color.white;
 	}
 
 	public void envDesert(){
 
-		crossHair.color = new Color (1,1,1,1);
+		crossHair.color = Color.white;
 		Root.ins.game.env = GameManager.Env.Desert;
 	}
 
 	public void envSnow(){
-		crossHair.color = new Color (1,1,1,1);
+		crossHair.color = Color.white;
 		Root.ins.game.env = GameManager.Env.Snow;
 	}
 

@@ -31,11 +31,11 @@ public class garageBike : MonoBehaviour {
 		crossHairDisappear();
 	}	
 	public void crossHairDisappear(){
-		crossHair.color=new Color(0,0,0,0);
+		crossHair.color=Color.clear;
 	}
 	
 	public void crossHairappear(){
-		crossHair.color=new Color(1,1,1,1);
+		crossHair.color=Color.white;
 	}
 	
 	public void bikeOutFocused()
@@ -48,7 +48,7 @@ public class garageBike : MonoBehaviour {
 		checkForAvailbilty(bikeId);
 		if(canGo)
 		{
-			crossHair.color=new Color(1,1,1,1);
+			crossHair.color=Color.white;
 			Root.ins.game.bikeIDUsed = bikeId;
 			Root.ins.game.startRide();
 		}

@@ -68,28 +68,28 @@ public class modeSelection : MonoBehaviour {
 	}
 	public void onFocusEnter()
 	{
-		crossHair.color=new Color(0,0,0,0);
+		crossHair.color=Color.clear;
 	}
 	
 	public void onFocusExit()
 	{
-		crossHair.color=new Color(1,1,1,1);
+		crossHair.color=Color.white;
 	}
 	
 	public void modeChangeSingle()
 	{
-		crossHair.color=new Color(1,1,1,1);
+		crossHair.color=Color.white;
 		Root.ins.game.mode=GameManager.gameMode.singleSide;
 	}
 	
 	public void modeChangeDouble()
 	{
-		crossHair.color=new Color(1,1,1,1);
+		crossHair.color=Color.white;
 		Root.ins.game.mode=GameManager.gameMode.doubleSide;
 	}
 
 	public void modeChangeTime(){
-		crossHair.color=new Color(1,1,1,1);
+		crossHair.color=Color.white;
 		Root.ins.game.mode=GameManager.gameMode.timeTrail;
 	}
 }

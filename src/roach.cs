@@ -43,7 +43,7 @@ public class roach : MonoBehaviour {
 	{
 		// Spawns somewhere in a square from 0 to spawnRange on both axes, facing a random
 		// whole-degree angle.
-		movingTransform.localPosition = new Vector3(Random.Range(-0.0f, spawnRange), Random.Range(-0.0f, spawnRange), 0);
+		movingTransform.localPosition = new Vector3(Random.Range(0.0f, spawnRange), Random.Range(0.0f, spawnRange), 0);
 		movingTransform.localEulerAngles = new Vector3(0.0f, 0.0f, Random.Range(0, 360));
 	}
 	
